@@ -1,0 +1,259 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GUI_MainMenuWithLinks : MonoBehaviour {
+	
+	public string RateURL = string.Empty;
+	public string MoreAppsURL = string.Empty;
+	
+	public int AnimationSpeed = 400;
+	public Texture2D texture_BGMOn;
+	public Texture2D texture_BGMOff;
+	public Texture2D texture_SFXOn;
+	public Texture2D texture_SFXOff;
+	
+	public Texture2D bg_transparent;
+	public Texture2D title_game;
+	public GUIStyle playButtonStyle;
+	public GUIStyle rateButtonStyle;
+	public GUIStyle moreButtonStyle;
+	
+	private float tbgX;
+	private float playButtonX;
+	private float rateButtonX;
+	private float moreButtonX;
+	private float titleX;
+	private float soundButtonY;
+	private bool tbgDone;
+	private bool playButtonDone;
+	private bool rateButtonDone;
+	private bool moreButtonDone;
+	
+	private bool ShowMenu;
+	
+	/// <summary>
+	/// Multiplier on AnimationSpeed used only while hiding.
+	/// </summary>
+	private float reversSpeed = 1.5f;
+	
+	void  Start (){
+		AudioManager.SharedInstance().PlayBackgroundMusic();
+		tbgX = -1 * GetValue(423);
+		playButtonX = -1 * GetValue(300);
+		rateButtonX = -1 * GetValue(300);
+		moreButtonX = -1 * GetValue(300);
+		soundButtonY = -1 * GetValue(80);
+		titleX = Screen.width;
+		ShowMenu = true;
+	}
+	
+	/// <summary>
+	/// Reset2 clears only the done flags so the next animation direction runs its cascade from the
+	/// first stage.
+	/// </summary>
+	public void Reset2 (){
+		tbgDone = false;
+		playButtonDone = false;
+		rateButtonDone = false;
+		moreButtonDone = false;
+	}
+	
+	/// <summary>
+	/// Reset1 restores all start positions and flags and shows the menu again.
+	/// </summary>
+	public void Reset1 (){
+		tbgX = -1 * GetValue(423);
+		playButtonX = -1 * GetValue(300);
+		rateButtonX = -1 * GetValue(300);
+		moreButtonX = -1 * GetValue(300);
+		soundButtonY = -1 * GetValue(80);
+		titleX = Screen.width;
+		
+		tbgDone = false;
+		playButtonDone = false;
+		rateButtonDone = false;
+		moreButtonDone = false;
+		
+		ShowMenu = true;
+	}
+	
+	/// <summary>
+	/// Same slide-out as the plain menu, but all three buttons are drawn so each disappears in its
+	/// own cascade step.
+	/// </summary>
+	public void HideGUI (){
+		//tbg x ~ -423
+		if(tbgX >= -1 * GetValue(423))tbgX -= AnimationSpeed * Time.deltaTime * reversSpeed;
+		else
+		{
+			tbgX = -1 * GetValue(423);
+			tbgDone = true;
+		}
+		//playbutton x ~ -300
+		if(tbgDone && !playButtonDone)
+		if(playButtonX >= -1 * GetValue(300))playButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		else
+		{
+			playButtonX = -1 * GetValue(300);
+			playButtonDone = true;
+		}
+		
+		//ratebutton x ~ -300
+		if(playButtonDone && !rateButtonDone)
+		if(rateButtonX >= -1 * GetValue(300))rateButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		else
+		{
+			rateButtonX = -1 * GetValue(300);
+			rateButtonDone = true;
+		}
+		
+		//morebutton x ~ -300
+		if(rateButtonDone && !moreButtonDone)
+		if(moreButtonX >= -1 * GetValue(300))moreButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		else
+		{
+			moreButtonX = -1 * GetValue(300);
+			moreButtonDone = true;
+		}
+		
+		//soundButton y ~ -80
+		if(moreButtonDone && soundButtonY >= -1 * GetValue(80))soundButtonY -= AnimationSpeed * Time.deltaTime*0.8f * reversSpeed;
+		else if(moreButtonDone && soundButtonY < -1 * GetValue(80))soundButtonY = -1 * GetValue(80);
+		
+		//title x ~ screen width
+		if(titleX < Screen.width)titleX += AnimationSpeed * Time.deltaTime * reversSpeed;
+		else titleX = Screen.width;
+		
+		
+		// The buttons are drawn but their clicks are ignored while hiding, so opening links or
+		// toggling sound is not possible mid-transition.
+		GUI.DrawTexture(new Rect(tbgX,0,GetValue(423),GetValue(640)),bg_transparent);
+		
+		// The three buttons are stacked around the vertical centre with 50-unit gaps: play above
+		// the centred rate button, more-apps below. At a height of 640 the y values are 126, 272
+		// and 418.
+		GUI.Button(new Rect(playButtonX,(Screen.height - GetValue(96)) / 2 - GetValue(96) - GetValue(50),GetValue(300),GetValue(96)),string.Empty,playButtonStyle);
+		GUI.Button(new Rect(rateButtonX,(Screen.height - GetValue(96)) / 2,GetValue(300),GetValue(96)),string.Empty,rateButtonStyle);
+		GUI.Button(new Rect(moreButtonX,(Screen.height + GetValue(96)) / 2 + GetValue(50),GetValue(300),GetValue(96)),string.Empty,moreButtonStyle);
+		
+		GUI.DrawTexture(new Rect(titleX,GetValue(105),GetValue(424),GetValue(236)),title_game);
+		
+		GUI.Button(new Rect(Screen.width - GetValue(80) - GetValue(20),soundButtonY,GetValue(80),GetValue(80)),string.Empty,new GUIStyle());
+		GUI.Button(new Rect(Screen.width - GetValue(200),soundButtonY,GetValue(80),GetValue(80)),string.Empty,new GUIStyle());
+		
+		if(AudioManager.SharedInstance().isSFXOn)GUI.DrawTexture(new Rect(Screen.width - GetValue(80) - GetValue(20),soundButtonY,GetValue(80),GetValue(80)),texture_SFXOn);
+		else GUI.DrawTexture(new Rect(Screen.width - GetValue(80) - GetValue(20),soundButtonY,GetValue(80),GetValue(80)),texture_SFXOff);
+		
+		if(AudioManager.SharedInstance().isBackgroundMusicOn)GUI.DrawTexture(new Rect(Screen.width - GetValue(200),soundButtonY,GetValue(80),GetValue(80)),texture_BGMOn);
+		else GUI.DrawTexture(new Rect(Screen.width - GetValue(200),soundButtonY,GetValue(80),GetValue(80)),texture_BGMOff);
+	}
+	
+	/// <summary>
+	/// The buttons slide in one after another, play first, and only after the panel has arrived;
+	/// the sound buttons drop in last.
+	/// </summary>
+	public void ShowGUI (){
+		//tbg x ~ 0
+		if(tbgX < 0)tbgX += AnimationSpeed * Time.deltaTime;
+		else
+		{
+			tbgX = 0;
+			tbgDone = true;
+		}
+		//playbutton x ~ 0
+		if(tbgDone && !playButtonDone)
+		if(playButtonX < 0)playButtonX += AnimationSpeed * Time.deltaTime*1.2f;
+		else
+		{
+			playButtonX = 0;
+			playButtonDone = true;
+		}
+		
+		//ratebutton x ~ 0
+		if(playButtonDone && !rateButtonDone)
+		if(rateButtonX < 0)rateButtonX += AnimationSpeed * Time.deltaTime*1.2f;
+		else
+		{
+			rateButtonX = 0;
+			rateButtonDone = true;
+		}
+		
+		//morebutton x ~ 0
+		if(rateButtonDone && !moreButtonDone)
+		if(moreButtonX < 0)moreButtonX += AnimationSpeed * Time.deltaTime*1.2f;
+		else
+		{
+			moreButtonX = 0;
+			moreButtonDone = true;
+		}
+		
+		//soundButton y ~ 20
+		if(moreButtonDone && soundButtonY < GetValue(20))soundButtonY += AnimationSpeed * Time.deltaTime*0.8f;
+		else if(moreButtonDone && soundButtonY > GetValue(20))soundButtonY = GetValue(20);
+		
+		//title x ~ half the screen width
+		if(titleX > (Screen.width - GetValue(423) + GetValue(423)) / 2)titleX -= AnimationSpeed * Time.deltaTime;
+		else titleX = (Screen.width - GetValue(423) + GetValue(423)) / 2;
+		
+		
+		//bg draw
+		GUI.DrawTexture(new Rect(tbgX,0,GetValue(423),GetValue(640)),bg_transparent);
+		
+		// Play hides the menu; once the cascade finishes, OnGUI loads the level menu scene.
+		if(GUI.Button(new Rect(playButtonX,(Screen.height - GetValue(96)) / 2 - GetValue(96) - GetValue(50),GetValue(300),GetValue(96)),string.Empty,playButtonStyle)){
+			AudioManager.SharedInstance().PlayButtonSound();
+			ShowMenu = false;
+			Reset2();
+		}
+		if(GUI.Button(new Rect(rateButtonX,(Screen.height - GetValue(96)) / 2,GetValue(300),GetValue(96)),string.Empty,rateButtonStyle)){
+			AudioManager.SharedInstance().PlayButtonSound();
+			// An empty RateURL or MoreAppsURL is passed to OpenURL as is; the button still plays
+			// its click sound.
+			Application.OpenURL(RateURL);
+		}
+		if(GUI.Button(new Rect(moreButtonX,(Screen.height + GetValue(96)) / 2 + GetValue(50),GetValue(300),GetValue(96)),string.Empty,moreButtonStyle)){
+			AudioManager.SharedInstance().PlayButtonSound();
+			Application.OpenURL(MoreAppsURL);
+		}
+		GUI.DrawTexture(new Rect(titleX,GetValue(105),GetValue(424),GetValue(236)),title_game);
+		
+		if(GUI.Button(new Rect(Screen.width - GetValue(80) - GetValue(20),soundButtonY,GetValue(80),GetValue(80)),string.Empty,new GUIStyle()))
+		{
+			AudioManager.SharedInstance().SetSFXOn(!AudioManager.SharedInstance().isSFXOn);
+			AudioManager.SharedInstance().PlayButtonSound();
+		}
+		if(GUI.Button(new Rect(Screen.width - GetValue(200),soundButtonY,GetValue(80),GetValue(80)),string.Empty,new GUIStyle()))
+		{
+			AudioManager.SharedInstance().SetBackgroundMusicOn(!AudioManager.SharedInstance().isBackgroundMusicOn);
+			AudioManager.SharedInstance().PlayButtonSound();
+		}
+		
+		if(AudioManager.SharedInstance().isSFXOn)GUI.DrawTexture(new Rect(Screen.width - GetValue(80) - GetValue(20),soundButtonY,GetValue(80),GetValue(80)),texture_SFXOn);
+		else GUI.DrawTexture(new Rect(Screen.width - GetValue(80) - GetValue(20),soundButtonY,GetValue(80),GetValue(80)),texture_SFXOff);
+		
+		if(AudioManager.SharedInstance().isBackgroundMusicOn)GUI.DrawTexture(new Rect(Screen.width - GetValue(200),soundButtonY,GetValue(80),GetValue(80)),texture_BGMOn);
+		else GUI.DrawTexture(new Rect(Screen.width - GetValue(200),soundButtonY,GetValue(80),GetValue(80)),texture_BGMOff);
+	}
+	
+	public void  OnGUI (){
+		//back button to start menu
+		if(GUI.Button(new Rect(0,0,GetValue(100),GetValue(100)),string.Empty,new GUIStyle())){
+			AudioManager.SharedInstance().PlayButtonSound();
+			Reset1();
+		}
+		
+		if(ShowMenu)
+		ShowGUI();
+		else
+		HideGUI();
+		
+		//go to Levels Menu Scene
+		if(moreButtonDone && soundButtonY == (-1 * GetValue(80))){
+			Application.LoadLevel(LevelsManager.SharedInstance().LevelsMenuSceneName);
+		}
+	}
+	
+	public float GetValue(float v){
+		return v * (float)Screen.height / 640f;
+	}
+}
