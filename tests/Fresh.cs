@@ -54,11 +54,11 @@ public static class Play
 		return printed;
 	}
 
-	/// <summary>Loads a scene as the scripts do, at the end of a frame.</summary>
+	/// <summary>Loads a scene as the scripts do, at the end of a frame, and runs its first frame.</summary>
 	public static string Open(string scene)
 	{
 		Application.LoadLevel(scene);
-		return Do("frames 1");
+		return Do("frames 2");
 	}
 
 	public static Drawn Drawn(string name) { return Engine.Drawn.Find(d => d.name == name || d.text == name); }

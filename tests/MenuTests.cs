@@ -53,7 +53,6 @@ public class MenuTests
 		Assert.Equal(0, PlayerPrefs.GetInt("sfx"));
 
 		Play.Open("Splash");
-		Play.Do("frames 1");
 		Assert.False(AudioManager.SharedInstance().isSFXOn);
 		Assert.True(AudioManager.SharedInstance().isBackgroundMusicOn);
 	});
@@ -104,7 +103,6 @@ public class MenuTests
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("ENVIRONMENT"));
 		Play.Open("MainMenu");
-		Play.Do("frames 2");
 		Assert.Single(Engine.Objects, o => o.name == "ENVIRONMENT");
 	});
 
