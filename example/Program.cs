@@ -165,13 +165,15 @@ public static class Game
 					Engine.Click(Number(w[1]), Number(w[2]));
 					return;
 				case "touch":
-					int id = int.Parse(w[1]);
-					Vector2 at = new Vector2(Number(w[2]), Number(w[3]));
-					bool down = fingers.TryGetValue(id, out Touch touch) && touch.phase != TouchPhase.Ended;
-					fingers[id] = new Touch { fingerId = id, position = at, phase = !down ? TouchPhase.Began : touch.position.x == at.x && touch.position.y == at.y ? touch.phase : TouchPhase.Moved };
+					Touch touch = new Touch { fingerId = int.Parse(w[1]), position = new Vector2(Number(w[2]), Number(w[3])), phase = TouchPhase.Began };
+					if (fingers.TryGetValue(touch.fingerId, out Touch was) && was.phase != TouchPhase.Ended)
+						touch.phase = was.phase == TouchPhase.Began || Vector2.Distance(was.position, touch.position) == 0 ? was.phase : TouchPhase.Moved;
+					fingers[touch.fingerId] = touch;
 					return;
 				case "release":
-					fingers[int.Parse(w[1])] = new Touch { fingerId = int.Parse(w[1]), position = fingers[int.Parse(w[1])].position, phase = TouchPhase.Ended };
+					Touch lifted = fingers[int.Parse(w[1])];
+					lifted.phase = TouchPhase.Ended;
+					fingers[lifted.fingerId] = lifted;
 					return;
 				case "put":
 					Transform moved = GameObject.Find(w[1]).transform;
@@ -185,7 +187,11 @@ public static class Game
 					foreach (Drawn d in Engine.Drawn) Engine.Out.WriteLine("  " + d);
 					Engine.Out.WriteLine("Objects:");
 					foreach (GameObject o in Engine.Objects)
-						Engine.Out.WriteLine("  " + o.name + " at " + o.transform.position + " heading " + Math.Round(o.transform.rotation.eulerAngles.y, 1));
+					{
+						WheelCollider wheel = (WheelCollider)o.GetComponent(typeof(WheelCollider));
+						Engine.Out.WriteLine("  " + o.name + " at " + o.transform.position + " heading " + Math.Round(o.transform.rotation.eulerAngles.y, 1)
+							+ (wheel ? " motor " + wheel.motorTorque + " brake " + wheel.brakeTorque + " steer " + Math.Round(wheel.steerAngle, 2) : ""));
+					}
 					return;
 			}
 		}
@@ -200,10 +206,12 @@ public static class Game
 	{
 		Engine.Touches = fingers.Values.ToArray();
 		Engine.Frame();
-		foreach (Touch t in fingers.Values.ToArray())
+		foreach (Touch t in Engine.Touches)
 		{
+			Touch still = t;
+			still.phase = TouchPhase.Stationary;
 			if (t.phase == TouchPhase.Ended) fingers.Remove(t.fingerId);
-			else fingers[t.fingerId] = new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary };
+			else fingers[t.fingerId] = still;
 		}
 	}
 }
