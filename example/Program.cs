@@ -11,9 +11,11 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
+		PlayerPrefs.FilePath = "PlayerPrefs.txt";
 		Game.Start(args.Contains("links"));
 		string line;
 		while ((line = Console.ReadLine()) != null) Game.Do(line);
+		PlayerPrefs.Save();
 	}
 }
 
@@ -94,7 +96,7 @@ public static class Game
 			foreach (WheelType type in new[] { WheelType.WHEEL_FRONT_LEFT, WheelType.WHEEL_FRONT_RIGHT, WheelType.WHEEL_REAR_LEFT, WheelType.WHEEL_REAR_RIGHT })
 			{
 				GameObject wheel = Child(type.ToString(), car);
-				wheel.transform.localPosition = new Vector3((int)type % 2 == 0 ? -0.8f : 0.8f, 0.4f, (int)type < 2 ? 1.3f : -1.3f);
+				wheel.transform.localPosition = WheelPlace((int)type);
 				WheelControlScript control = Add<WheelControlScript>(wheel);
 				control.wheelType = type;
 				control.SlipPrefab = skidMark;
@@ -105,8 +107,13 @@ public static class Game
 			car.AddComponent(typeof(Rigidbody));
 			CarScript script = Add<CarScript>(car);
 			script.weightInKGs = 1000;
-			foreach (string wheel in new[] { "FrontLeftWheel", "FrontRightWheel", "RearLeftWheel", "RearRightWheel" })
-				typeof(CarScript).GetField(wheel).SetValue(script, Child(wheel, car).AddComponent(typeof(WheelCollider)));
+			string[] wheels = { "FrontLeftWheel", "FrontRightWheel", "RearLeftWheel", "RearRightWheel" };
+			for (int i = 0; i < wheels.Length; i++)
+			{
+				GameObject wheel = Child(wheels[i], car);
+				wheel.transform.localPosition = WheelPlace(i);
+				typeof(CarScript).GetField(wheels[i]).SetValue(script, wheel.AddComponent(typeof(WheelCollider)));
+			}
 			story.timeMode = true;
 			story.timeInSeconds = 60;
 		}
@@ -130,6 +137,9 @@ public static class Game
 		map.mapSize = 200;
 		Add<DontDestroy>(ui).prefab_env = environment;
 	}
+
+	/// <summary>A wheel's place on the car, in front-left, front-right, rear-left, rear-right order.</summary>
+	static Vector3 WheelPlace(int i) { return new Vector3(i % 2 == 0 ? -0.8f : 0.8f, 0.4f, i < 2 ? 1.3f : -1.3f); }
 
 	static GameObject Child(string name, GameObject parent)
 	{

@@ -183,11 +183,37 @@ namespace UnityEngine
 	/// <summary>Kept in memory for the run.</summary>
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, int> values = new Dictionary<string, int>();
-		public static bool HasKey(string key) { return key != null && values.ContainsKey(key); }
-		public static int GetInt(string key) { return HasKey(key) ? values[key] : 0; }
-		public static void SetInt(string key, int value) { if (key != null) values[key] = value; }
-		public static void Save() { }
+		/// <summary>The file the values are read from at first use and written to by Save(); with none they stay in memory.</summary>
+		public static string FilePath;
+		static Dictionary<string, int> values;
+
+		static Dictionary<string, int> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, int>();
+				if (FilePath != null && File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
+					{
+						int tab = line.LastIndexOf('\t');
+						if (tab > 0) values[line.Substring(0, tab)] = int.Parse(line.Substring(tab + 1));
+					}
+				return values;
+			}
+		}
+
+		public static bool HasKey(string key) { return key != null && Values.ContainsKey(key); }
+		public static int GetInt(string key) { return HasKey(key) ? Values[key] : 0; }
+		public static void SetInt(string key, int value) { if (key != null) Values[key] = value; }
+
+		public static void Save()
+		{
+			if (FilePath == null) return;
+			List<string> lines = new List<string>();
+			foreach (var pair in Values) lines.Add(pair.Key + "\t" + pair.Value);
+			File.WriteAllLines(FilePath, lines);
+		}
 	}
 
 	public static class Debug
