@@ -180,7 +180,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	/// <summary>Kept in memory for the run.</summary>
+	/// <summary>Kept in memory for the run, or in a file when the host names one.</summary>
 	public static class PlayerPrefs
 	{
 		/// <summary>The file the values are read from at first use and written to by Save(); with none they stay in memory.</summary>
