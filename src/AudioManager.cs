@@ -44,7 +44,7 @@ public class AudioManager : MonoBehaviour
 	}
 	public virtual void  StopCarEngineSound()
 	{
-		if(isSFXOn)
+		if(CarEngineIdleSound.isPlaying)
 		{
 			CarEngineIdleSound.Stop();
 		}

@@ -138,15 +138,13 @@ public class CarMainScript : MonoBehaviour
 	}
 	public virtual void  ShiftGears()
 	{
-		// The gear is reset to 0 every frame before the two checks below.
-		CurrentGear = 0;
 		if(EngineRPM >= MaxEngineRPM)
 		{
 			int d = CurrentGear;
 			for(int i = 0; i < GearRatio.Length; i++)
 			{
 				// Shifting up picks the first ratio whose front-left rpm stays below the maximum;
-				// if none does, the gear stays at 0.
+				// if none does, the gear stays as it is.
 				if(FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
 					d = i;

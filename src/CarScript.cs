@@ -95,13 +95,12 @@ public class CarScript : MonoBehaviour
 	}
 	public virtual void  ShiftGears()
 	{
-		CurrentGear = 0;
 		if(EngineRPM >= MaxEngineRPM)
 		{
 			int d = CurrentGear;
 			for(int i = 0; i < GearRatio.Length; i++)
 			{
-				// Same gear search as CarMainScript: gear 0 unless rpm is outside the range.
+				// Same gear search as CarMainScript: the gear holds unless rpm is outside the range.
 				if(FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
 					d = i;

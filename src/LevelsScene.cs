@@ -9,8 +9,8 @@ public class LevelsScene : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-        // Find does not return inactive objects, so this needs the object to be active already.
-        GameObject environment = GameObject.Find("ENVIRONMENT");
+        // Find does not return inactive objects, so every loaded object is searched by name.
+        GameObject environment = System.Array.Find(Resources.FindObjectsOfTypeAll(typeof(GameObject)), o => o.name == "ENVIRONMENT") as GameObject;
         if (environment.activeInHierarchy == false)
         {
             environment.SetActive(true);

@@ -54,9 +54,9 @@ public class MinimapScript : MonoBehaviour
 		
 		Vector3 parkPos = parkingAreaPosition;
 		
-		// Pulls the marker in 1 world unit at a time until it lies within 100 scaled pixels of the
+		// Pulls the marker in 1 world unit at a time until it lies within half the map's size of the
 		// centre, so a distant spot stays at the map edge.
-		while(Vector3.Distance(parkPos, trgt) * mapSize / 50 > this.GetValue(100))
+		while(Vector3.Distance(parkPos, trgt) * mapSize / 50 > mapSize / 2)
 		{
 			parkPos = Vector3.MoveTowards(parkPos, trgt, 1);
 			

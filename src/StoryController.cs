@@ -57,10 +57,10 @@ public class StoryController : MonoBehaviour
 	void Update ()
 	{
 		// Runs every frame, but only decrements once at least one second has passed since the last
-		// tick, so the countdown stays in whole seconds.
+		// tick, so the countdown stays in whole seconds; it holds while paused and ends with the run.
 		if(Time.time - lastNotedTime >= 1)
 		{
-			if(timeMode && !timeOver)
+			if(timeMode && !timeOver && !carParked && !carCrashed && !isGamePaused)
 			{
 				timeInSeconds --;
 				lastNotedTime = Time.time;
@@ -82,7 +82,7 @@ public class StoryController : MonoBehaviour
 		// The car may not exist yet at Start, so the lookup repeats until it is found.
 		if(!playerCar)
 			playerCar = GameObject.Find("PlayerCar");
-		else if(!carParked)
+		else if(!carParked && !timeOver && !carCrashed)
 		{
 			// The zone spans position plus or minus localScale on x and z, so the scale acts as a
 			// half-width: a scale of 3 at x=10 accepts x from 7 to 13.

@@ -125,20 +125,25 @@ public class TouchTracker
  	}
 	
 	/// <summary>
-	/// Releasing any tracked finger clears acceleration, brake and both button flags, even when
-	/// another finger still holds a button.
+	/// Releasing a tracked finger clears the acceleration or brake and the button flag that this
+	/// finger set, so another finger can still hold a button.
 	/// </summary>
 	public virtual void End()
 	{
+		if(moveForward || moveBackward)
+		{
+			SteeringController.acceleration = 0;
+			SteeringController.ForwardButtonPressed = false;
+			SteeringController.ForwardButtonPressed = false;
+		}
+		if(applyBrake)
+		{
+			SteeringController.brakeTorque = 0;
+			SteeringController.BrakeButtonPressed = false;
+		}
 		applyBrake = false;
 		moveForward = false;
 		moveBackward = false;
-		SteeringController.acceleration = 0;
-		
-		SteeringController.brakeTorque = 0;
-		SteeringController.ForwardButtonPressed = false;
-		SteeringController.ForwardButtonPressed = false;
-		SteeringController.BrakeButtonPressed = false;
 		// delta is worked out here but never used.
 		var delta = this.touch.position - this.firstTouch.position;
 		delta /= this.totalTime;

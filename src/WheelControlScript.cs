@@ -71,12 +71,14 @@ public class WheelControlScript : MonoBehaviour
 	public virtual void Update()
 	{
 		// Colliders are created only once the static CarReady flag is set; the frame ends early so
-		// the rest runs with a collider present.
+		// the rest runs with a collider present, and until then it ends at once.
 		if(CarReady && !ColliderAdded)
 		{
 			AddCollider();
 			return;
 		}
+		if(!ColliderAdded)
+			return;
 		
 		RaycastHit hit = new RaycastHit();
 		Vector3 ColliderCenterPoint = CorrespondingCollider.transform.TransformPoint( CorrespondingCollider.center );

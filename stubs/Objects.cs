@@ -107,6 +107,12 @@ namespace UnityEngine
 		}
 	}
 
+	public static class Resources
+	{
+		/// <summary>Every object of that type in the running scenes, inactive ones too.</summary>
+		public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.objects.FindAll(type.IsInstanceOfType).ToArray(); }
+	}
+
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }

@@ -53,6 +53,9 @@ public class DriveTests
 		Play.Do("release 0", "frames 2", "touch 2 780 70", "frames 2");
 		Assert.Equal(100, rear.brakeTorque);
 		Assert.True(Play.Drawn("BrakeButtonTexture").rect.height < 86);
+		Play.Do("touch 1 850 340", "frames 1", "release 1", "frames 3");
+		Assert.Equal(100, rear.brakeTorque);
+		Assert.True(Play.Drawn("BrakeButtonTexture").rect.height < 86);
 		Play.Do("release 2", "frames 3");
 		Assert.Equal(0, rear.brakeTorque);
 
@@ -104,8 +107,12 @@ public class DriveTests
 		Assert.Equal(1.5f, Play.Get<AudioSource>("CarEngineIdleSound").pitch);
 		Assert.Contains("Stop CarEngineIdleSound", Play.Open("Level3"));
 
+		Play.Do("frames 30");
 		AudioManager.SharedInstance().SetSFXOn(false);
-		Assert.DoesNotContain("CarEngine", Play.Open("Level1") + Play.Do("frames 60", "click 910 50", "frames 1", "hit Hurdle PlayerCar"));
+		string opened = Play.Open("Level1");
+		Assert.Contains("Stop CarEngineIdleSound", opened);
+		Assert.DoesNotContain("Play CarEngine", opened);
+		Assert.DoesNotContain("CarEngine", Play.Do("frames 60", "click 910 50", "frames 1", "hit Hurdle PlayerCar"));
 	});
 
 	[Fact]
@@ -156,14 +163,17 @@ public class DriveTests
 	});
 
 	[Fact]
-	public void WheelWithNoTypeSaysSoAndGetsAPlainCollider() => Fresh.Run(() =>
+	public void WheelWithNoTypeSaysSoAndGetsAPlainColliderOnceACarIsReady() => Fresh.Run(() =>
 	{
-		LevelOne();
+		Play.Start();
 		GameObject spare = new GameObject("Spare");
-		spare.transform.parent = GameObject.Find("PlayerCar").transform;
-		Play.Do();
+		Object.DontDestroyOnLoad(spare);
 		spare.AddComponent(typeof(WheelControlScript));
-		Assert.Contains("WheelType not specified.", Play.Do("frames 1"));
+		string waiting = Play.Do("frames 1");
+		Assert.Contains("WheelType not specified.", waiting);
+		Assert.DoesNotContain("Exception", waiting);
+		Assert.Null(GameObject.Find("WCollider"));
+		Play.Open("Level1");
 		Assert.True(GameObject.Find("WCollider"));
 	});
 }

@@ -102,6 +102,9 @@ public class MenuTests
 		Play.Do("click 200 200", "frames 300");
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("ENVIRONMENT"));
+		Application.LoadLevel("LevelsMenu");
+		Assert.DoesNotContain("Exception", Play.Do("frames 1"));
+		Assert.True(GameObject.Find("ENVIRONMENT"));
 		Play.Open("MainMenu");
 		Assert.Single(Engine.Objects, o => o.name == "ENVIRONMENT");
 	});

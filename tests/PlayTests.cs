@@ -11,7 +11,7 @@ public class PlayTests
 	{
 		Play.Start();
 		Play.Open("Level1");
-		Assert.DoesNotContain("Ads", Play.Do("put PlayerCar 30 40", "frames 5"));
+		Assert.DoesNotContain("Ads", Play.Do("put PlayerCar 30 40", "frames 30"));
 		string parked = Play.Do("put PlayerCar 37 35", "frames 1");
 		Assert.Contains("Stop CarEngineIdleSound", parked);
 		Assert.Contains("Ads: show interstitial\nAds: show banner", parked.Replace("\r", ""));
@@ -83,6 +83,7 @@ public class PlayTests
 	{
 		Play.Start();
 		Play.Open("Level1");
+		Play.Do("frames 30");
 		Assert.Empty(Play.Do("hit Hurdle Hurdle"));
 		string crash = Play.Do("hit Hurdle PlayerCar");
 		Assert.Equal(new[] { "Stop CarEngineIdleSound", "Ads: show banner", "Ads: show interstitial", "Play CarCrashSound" }, crash.Trim().Split('\n').Select(l => l.Trim()));
@@ -122,6 +123,14 @@ public class PlayTests
 		Assert.Equal(90, Play.Drawn("carTexture").angle, 3);
 		Assert.Equal(0, Play.Drawn("parkingTexture").angle);
 		Assert.Equal("(190, 90, 20, 20)", Play.Drawn("parkingTexture").rect.ToString());
+
+		Application.LoadLevel("Level1");
+		Play.Do("frames 1");
+		Play.Get<MinimapScript>("PlayUI").mapSize = 50;
+		GameObject.Find("ParkingArea").transform.position = new Vector3(400, 0, 25);
+		Play.Do("frames 1");
+		Assert.Equal("(0, 0, 50, 50)", Play.Drawn("background_minimap").rect.ToString());
+		Assert.Equal("(40, 15, 20, 20)", Play.Drawn("parkingTexture").rect.ToString());
 	});
 
 	[Fact]
@@ -151,6 +160,21 @@ public class PlayTests
 			if (story.carParked) story.carParked = false;
 			else story.carCrashed = false;
 		}
+	});
+
+	[Fact]
+	public void CountdownHoldsWhilePausedAndStopsOnceParked() => Fresh.Run(() =>
+	{
+		Play.Start();
+		Play.Open("Level2");
+		Play.Do("click 910 50", "frames 3600", "click 250 380", "frames 2");
+		Assert.False(StoryController.SharedInstance().timeOver);
+		Assert.NotNull(Play.Drawn("0:59"));
+		Play.Do("put PlayerCar 40 40", "frames 1");
+		string after = Play.Do("frames 3600");
+		Assert.DoesNotContain("beepSound", after);
+		Assert.DoesNotContain("Ads", after);
+		Assert.False(StoryController.SharedInstance().timeOver);
 	});
 
 	[Fact]
