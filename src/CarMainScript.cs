@@ -140,33 +140,33 @@ public class CarMainScript : MonoBehaviour
 	{
 		if(EngineRPM >= MaxEngineRPM)
 		{
-			int d = CurrentGear;
+			int gear = CurrentGear;
 			for(int i = 0; i < GearRatio.Length; i++)
 			{
 				// Shifting up picks the first ratio whose front-left rpm stays below the maximum;
 				// if none does, the gear stays as it is.
 				if(FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
-					d = i;
+					gear = i;
 					break;
 				}
 			}
-			CurrentGear = d;
+			CurrentGear = gear;
 		}
 		if(EngineRPM <= MinEngineRPM)
 		{
-			int c = CurrentGear;
-			for(int i2 = (GearRatio.Length - 1); i2 >= 0; i2--)
+			int gear = CurrentGear;
+			for(int i = (GearRatio.Length - 1); i >= 0; i--)
 			{
 				// Shifting down picks the highest ratio whose front-left rpm stays above the
 				// minimum.
-				if(FrontLeftWheel.rpm * GearRatio[i2] > MinEngineRPM)
+				if(FrontLeftWheel.rpm * GearRatio[i] > MinEngineRPM)
 				{
-					c = i2;
+					gear = i;
 					break;
 				}
 			}
-			CurrentGear = c;
+			CurrentGear = gear;
 		}
 	}
 	public virtual void  Main()

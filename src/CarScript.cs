@@ -97,30 +97,30 @@ public class CarScript : MonoBehaviour
 	{
 		if(EngineRPM >= MaxEngineRPM)
 		{
-			int d = CurrentGear;
+			int gear = CurrentGear;
 			for(int i = 0; i < GearRatio.Length; i++)
 			{
 				// Same gear search as CarMainScript: the gear holds unless rpm is outside the range.
 				if(FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
-					d = i;
+					gear = i;
 					break;
 				}
 			}
-			CurrentGear = d;
+			CurrentGear = gear;
 		}
 		if(EngineRPM <= MinEngineRPM)
 		{
-			int c = CurrentGear;
-			for(int i2 = (GearRatio.Length - 1); i2 >= 0; i2--)
+			int gear = CurrentGear;
+			for(int i = (GearRatio.Length - 1); i >= 0; i--)
 			{
-				if(FrontLeftWheel.rpm * GearRatio[i2] > MinEngineRPM)
+				if(FrontLeftWheel.rpm * GearRatio[i] > MinEngineRPM)
 				{
-					c = i2;
+					gear = i;
 					break;
 				}
 			}
-			CurrentGear = c;
+			CurrentGear = gear;
 		}
 	}
 	public virtual void  Main()

@@ -4,17 +4,17 @@ public class DontDestroy : MonoBehaviour
 {
 	public GameObject prefab_env;
 	[NonSerialized]
-	private static GameObject envir;
+	private static GameObject environment;
 	public DontDestroy() {}
 	public virtual void  Start()
 	{
 		// The static reference ensures only one backdrop is ever created, even when this script is
 		// loaded again in later scenes.
-		if(envir == null)
+		if(environment == null)
 		{
-			envir = (GameObject)UnityEngine.Object.Instantiate(prefab_env, Vector3.zero, Quaternion.identity);
-			UnityEngine.Object.DontDestroyOnLoad(envir);
-			envir.name = "ENVIRONMENT";
+			environment = (GameObject)UnityEngine.Object.Instantiate(prefab_env, Vector3.zero, Quaternion.identity);
+			UnityEngine.Object.DontDestroyOnLoad(environment);
+			environment.name = "ENVIRONMENT";
 		}
 	}
 	public virtual void  Update()
@@ -23,16 +23,16 @@ public class DontDestroy : MonoBehaviour
 		// The backdrop is shown only in the main and level menus.
 		if(Application.loadedLevelName.Equals(lm.MainMenuSceneName) || Application.loadedLevelName.Equals(lm.LevelsMenuSceneName))
 		{
-			if(!envir.activeInHierarchy )
+			if(!environment.activeInHierarchy )
 			{
-				envir.SetActive(true);
+				environment.SetActive(true);
 			}
 			return;
 		}
 		// In any other scene the backdrop is hidden but kept for later menu visits.
-		if(!Application.loadedLevelName.Equals(lm.MainMenuSceneName) && !Application.loadedLevelName.Equals(lm.LevelsMenuSceneName) && envir.activeInHierarchy )
+		if(!Application.loadedLevelName.Equals(lm.MainMenuSceneName) && !Application.loadedLevelName.Equals(lm.LevelsMenuSceneName) && environment.activeInHierarchy )
 		{
-			envir.SetActive(false);
+			environment.SetActive(false);
 		}
 	}
 	public virtual void  Main()

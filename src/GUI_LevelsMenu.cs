@@ -41,7 +41,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 		LevelName = String.Empty;
 		ShowMenu = true;
 	}
-	public virtual void  Reset2()
+	public virtual void  ClearDoneFlags()
 	{
 		bgDone = false;
 		titleDone = false;
@@ -121,7 +121,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 						LevelName = LevelsManager.SharedInstance().GetLevelName(i + 1);
 						// Clearing the flags lets HideGUI reuse them as "done" markers for the
 						// exit animation.
-						Reset2();
+						ClearDoneFlags();
 						ShowMenu = false;
 					}
 				}
@@ -136,7 +136,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 		}
 		if(GUI.Button(new Rect(GetValue(30), backButtonY, GetValue(140), GetValue(63)), String.Empty, backButtonStyle))
 		{
-			Reset2();
+			ClearDoneFlags();
 			ShowMenu = false;
 			LoadLevel = false;
 		}

@@ -34,7 +34,7 @@ public class GUI_MainMenu : MonoBehaviour {
 	/// <summary>
 	/// Multiplier on AnimationSpeed used only while hiding.
 	/// </summary>
-	private float reversSpeed = 1.5f;
+	private float reverseSpeed = 1.5f;
 	
 	void  Start (){
 		AudioManager.SharedInstance().PlayBackgroundMusic();
@@ -52,7 +52,7 @@ public class GUI_MainMenu : MonoBehaviour {
 	/// Clears only the done flags and keeps positions, so a following HideGUI starts from where
 	/// ShowGUI left things.
 	/// </summary>
-	public void Reset2 (){
+	public void ClearDoneFlags (){
 		tbgDone = false;
 		playButtonDone = false;
 		rateButtonDone = false;
@@ -63,7 +63,7 @@ public class GUI_MainMenu : MonoBehaviour {
 	/// Puts every element back off screen and shows the menu again, restarting the slide-in from
 	/// the beginning.
 	/// </summary>
-	public void Reset1 (){
+	public void ResetToStart (){
 		tbgX = -1 * GetValue(423);
 		playButtonX = -1 * GetValue(300);
 		rateButtonX = -1 * GetValue(300);
@@ -85,7 +85,7 @@ public class GUI_MainMenu : MonoBehaviour {
 	/// </summary>
 	public void HideGUI (){
 		//tbg x ~ -423
-		if(tbgX >= -1 * GetValue(423))tbgX -= AnimationSpeed * Time.deltaTime * reversSpeed;
+		if(tbgX >= -1 * GetValue(423))tbgX -= AnimationSpeed * Time.deltaTime * reverseSpeed;
 		else
 		{
 			tbgX = -1 * GetValue(423);
@@ -93,7 +93,7 @@ public class GUI_MainMenu : MonoBehaviour {
 		}
 		//playbutton x ~ -300
 		if(tbgDone && !playButtonDone)
-		if(playButtonX >= -1 * GetValue(300))playButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		if(playButtonX >= -1 * GetValue(300))playButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reverseSpeed;
 		else
 		{
 			playButtonX = -1 * GetValue(300);
@@ -102,7 +102,7 @@ public class GUI_MainMenu : MonoBehaviour {
 		
 		//ratebutton x ~ -300
 		if(playButtonDone && !rateButtonDone)
-		if(rateButtonX >= -1 * GetValue(300))rateButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		if(rateButtonX >= -1 * GetValue(300))rateButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reverseSpeed;
 		else
 		{
 			rateButtonX = -1 * GetValue(300);
@@ -111,7 +111,7 @@ public class GUI_MainMenu : MonoBehaviour {
 		
 		//morebutton x ~ -300
 		if(rateButtonDone && !moreButtonDone)
-		if(moreButtonX >= -1 * GetValue(300))moreButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		if(moreButtonX >= -1 * GetValue(300))moreButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reverseSpeed;
 		else
 		{
 			moreButtonX = -1 * GetValue(300);
@@ -119,11 +119,11 @@ public class GUI_MainMenu : MonoBehaviour {
 		}
 		
 		//soundButton y ~ -80
-		if(moreButtonDone && soundButtonY >= -1 * GetValue(80))soundButtonY -= AnimationSpeed * Time.deltaTime*0.8f * reversSpeed;
+		if(moreButtonDone && soundButtonY >= -1 * GetValue(80))soundButtonY -= AnimationSpeed * Time.deltaTime*0.8f * reverseSpeed;
 		else if(moreButtonDone && soundButtonY < -1 * GetValue(80))soundButtonY = -1 * GetValue(80);
 		
 		//title x ~ screen width
-		if(titleX < Screen.width)titleX += AnimationSpeed * Time.deltaTime * reversSpeed;
+		if(titleX < Screen.width)titleX += AnimationSpeed * Time.deltaTime * reverseSpeed;
 		else titleX = Screen.width;
 		
 		
@@ -202,7 +202,7 @@ public class GUI_MainMenu : MonoBehaviour {
 			// Switching to hide mode clears the done flags so the slide-out chain restarts from
 			// the panel.
 			ShowMenu = false;
-			Reset2();
+			ClearDoneFlags();
 		}
 		GUI.DrawTexture(new Rect(titleX,GetValue(105),GetValue(424),GetValue(236)),title_game);
 		
@@ -230,7 +230,7 @@ public class GUI_MainMenu : MonoBehaviour {
 		//back button to start menu
 		if(GUI.Button(new Rect(0,0,GetValue(100),GetValue(100)),string.Empty,new GUIStyle())){
 			AudioManager.SharedInstance().PlayButtonSound();
-			Reset1();
+			ResetToStart();
 		}
 		
 		if(ShowMenu)

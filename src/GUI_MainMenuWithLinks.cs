@@ -34,7 +34,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 	/// <summary>
 	/// Multiplier on AnimationSpeed used only while hiding.
 	/// </summary>
-	private float reversSpeed = 1.5f;
+	private float reverseSpeed = 1.5f;
 	
 	void  Start (){
 		AudioManager.SharedInstance().PlayBackgroundMusic();
@@ -48,10 +48,10 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reset2 clears only the done flags so the next animation direction runs its cascade from the
-	/// first stage.
+	/// Clears only the done flags so the next animation direction runs its cascade from the first
+	/// stage.
 	/// </summary>
-	public void Reset2 (){
+	public void ClearDoneFlags (){
 		tbgDone = false;
 		playButtonDone = false;
 		rateButtonDone = false;
@@ -59,9 +59,9 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reset1 restores all start positions and flags and shows the menu again.
+	/// Restores all start positions and flags and shows the menu again.
 	/// </summary>
-	public void Reset1 (){
+	public void ResetToStart (){
 		tbgX = -1 * GetValue(423);
 		playButtonX = -1 * GetValue(300);
 		rateButtonX = -1 * GetValue(300);
@@ -83,7 +83,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 	/// </summary>
 	public void HideGUI (){
 		//tbg x ~ -423
-		if(tbgX >= -1 * GetValue(423))tbgX -= AnimationSpeed * Time.deltaTime * reversSpeed;
+		if(tbgX >= -1 * GetValue(423))tbgX -= AnimationSpeed * Time.deltaTime * reverseSpeed;
 		else
 		{
 			tbgX = -1 * GetValue(423);
@@ -91,7 +91,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 		}
 		//playbutton x ~ -300
 		if(tbgDone && !playButtonDone)
-		if(playButtonX >= -1 * GetValue(300))playButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		if(playButtonX >= -1 * GetValue(300))playButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reverseSpeed;
 		else
 		{
 			playButtonX = -1 * GetValue(300);
@@ -100,7 +100,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 		
 		//ratebutton x ~ -300
 		if(playButtonDone && !rateButtonDone)
-		if(rateButtonX >= -1 * GetValue(300))rateButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		if(rateButtonX >= -1 * GetValue(300))rateButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reverseSpeed;
 		else
 		{
 			rateButtonX = -1 * GetValue(300);
@@ -109,7 +109,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 		
 		//morebutton x ~ -300
 		if(rateButtonDone && !moreButtonDone)
-		if(moreButtonX >= -1 * GetValue(300))moreButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reversSpeed;
+		if(moreButtonX >= -1 * GetValue(300))moreButtonX -= AnimationSpeed * Time.deltaTime*1.2f * reverseSpeed;
 		else
 		{
 			moreButtonX = -1 * GetValue(300);
@@ -117,11 +117,11 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 		}
 		
 		//soundButton y ~ -80
-		if(moreButtonDone && soundButtonY >= -1 * GetValue(80))soundButtonY -= AnimationSpeed * Time.deltaTime*0.8f * reversSpeed;
+		if(moreButtonDone && soundButtonY >= -1 * GetValue(80))soundButtonY -= AnimationSpeed * Time.deltaTime*0.8f * reverseSpeed;
 		else if(moreButtonDone && soundButtonY < -1 * GetValue(80))soundButtonY = -1 * GetValue(80);
 		
 		//title x ~ screen width
-		if(titleX < Screen.width)titleX += AnimationSpeed * Time.deltaTime * reversSpeed;
+		if(titleX < Screen.width)titleX += AnimationSpeed * Time.deltaTime * reverseSpeed;
 		else titleX = Screen.width;
 		
 		
@@ -203,7 +203,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 		if(GUI.Button(new Rect(playButtonX,(Screen.height - GetValue(96)) / 2 - GetValue(96) - GetValue(50),GetValue(300),GetValue(96)),string.Empty,playButtonStyle)){
 			AudioManager.SharedInstance().PlayButtonSound();
 			ShowMenu = false;
-			Reset2();
+			ClearDoneFlags();
 		}
 		if(GUI.Button(new Rect(rateButtonX,(Screen.height - GetValue(96)) / 2,GetValue(300),GetValue(96)),string.Empty,rateButtonStyle)){
 			AudioManager.SharedInstance().PlayButtonSound();
@@ -239,7 +239,7 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 		//back button to start menu
 		if(GUI.Button(new Rect(0,0,GetValue(100),GetValue(100)),string.Empty,new GUIStyle())){
 			AudioManager.SharedInstance().PlayButtonSound();
-			Reset1();
+			ResetToStart();
 		}
 		
 		if(ShowMenu)

@@ -38,7 +38,7 @@ public class LevelsManager : MonoBehaviour
 		CurrentlyLoadedLevelName = Application.loadedLevelName;
 	}
 	
-	public virtual string CurrentLeveName()
+	public virtual string CurrentLevelName()
 	{
 		return CurrentlyLoadedLevelName;
 	}
@@ -116,8 +116,8 @@ public class LevelsManager : MonoBehaviour
 	public virtual bool IsLevelUnlocked(int LevelNumber)
 	{
 		bool flag = false;
-		string Levelname = this.GetLevelName(LevelNumber);
-		flag = PlayerPrefs.HasKey(Levelname);
+		string levelName = this.GetLevelName(LevelNumber);
+		flag = PlayerPrefs.HasKey(levelName);
 		return flag;
 	}
 	

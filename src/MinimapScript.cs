@@ -28,7 +28,7 @@ public class MinimapScript : MonoBehaviour
 		
 		// World point treated as the map centre; world units 0 to 50 on x and z fill the whole
 		// map.
-		Vector3 trgt = new Vector3(25, 0, 25);
+		Vector3 worldCenter = new Vector3(25, 0, 25);
 		
 		Vector3 parkingAreaPosition = this.parkingArea.transform.position;
 		Vector3 pos = this.playerCar.transform.position;
@@ -56,23 +56,23 @@ public class MinimapScript : MonoBehaviour
 		
 		// Pulls the marker in 1 world unit at a time until it lies within half the map's size of the
 		// centre, so a distant spot stays at the map edge.
-		while(Vector3.Distance(parkPos, trgt) * mapSize / 50 > mapSize / 2)
+		while(Vector3.Distance(parkPos, worldCenter) * mapSize / 50 > mapSize / 2)
 		{
-			parkPos = Vector3.MoveTowards(parkPos, trgt, 1);
+			parkPos = Vector3.MoveTowards(parkPos, worldCenter, 1);
 			
 		}
 		
-		float Radius = Vector3.Distance(trgt, parkPos);
+		float Radius = Vector3.Distance(worldCenter, parkPos);
 		
-		float xx = trgt.x - parkPos.x;
+		float dx = worldCenter.x - parkPos.x;
 		
-		float yy = trgt.z - parkPos.z;
+		float dz = worldCenter.z - parkPos.z;
 		
-		float Theeta = Mathf.Atan2(xx, yy) * Mathf.Rad2Deg;
+		float theta = Mathf.Atan2(dx, dz) * Mathf.Rad2Deg;
 		
 		// The -270 offset and the parking area's own yaw set where the marker sits around the
 		// centre.
-		float parkingAngle = Theeta - 270 - parkingArea.transform.rotation.eulerAngles.y;
+		float parkingAngle = theta - 270 - parkingArea.transform.rotation.eulerAngles.y;
 		
 		float xCoord = Radius * Mathf.Cos(parkingAngle * Mathf.Deg2Rad);
 		

@@ -108,12 +108,12 @@ public class StoryController : MonoBehaviour
 		if(!carParked && !carCrashed && !isGamePaused && timeMode)
 		if(timeInSeconds >= 0)
 		{
-			// Despite the names, these are minutes and seconds: 125 gives "2:05".
-			int hrs = timeInSeconds / 60;
-			int mins = timeInSeconds % 60;
+			// 125 seconds gives "2:05".
+			int minutes = timeInSeconds / 60;
+			int seconds = timeInSeconds % 60;
 			
 			GUI.DrawTexture (new Rect((Screen.width/2) - (GetValue (170) / 2), GetValue (10), GetValue (170), GetValue (60)), bgTimeLabel);
-			GUI.Label(new Rect((Screen.width/2) - (GetValue (170) / 2) , GetValue (10), GetValue (170), GetValue (60)), hrs + ":" + (mins >= 10 ? "" + mins : "0" + mins));
+			GUI.Label(new Rect((Screen.width/2) - (GetValue (170) / 2) , GetValue (10), GetValue (170), GetValue (60)), minutes + ":" + (seconds >= 10 ? "" + seconds : "0" + seconds));
 		}
 	}
 	
