@@ -56,9 +56,9 @@ public class CameraController : MonoBehaviour
 		}
 		if(GUI.Button(new Rect(Screen.width - GetValue(200), GetValue(10), GetValue(80), GetValue(80)), String.Empty, buttonStyle))
 		{
-			cameraView = (CameraView)((int)(cameraView) + 1);
-			// Wraps after index 2, which assumes the enum values run 0 to 2.
-			if((int)(cameraView) > 2)
+			cameraView = cameraView + 1;
+			// Wraps after the last view.
+			if(cameraView > CameraView.CAMERA_3)
 			{
 				cameraView = CameraView.CAMERA_1;
 			}

@@ -78,7 +78,7 @@ public class CarMainScript : MonoBehaviour
 	public virtual void  Update()
 	{
 		// Update does nothing until SetupWheels has finished.
-		if(!(bool)rigidbody || !WheelsReady)
+		if(!rigidbody || !WheelsReady)
 		{
 			return;
 		}

@@ -37,7 +37,7 @@ public class CarScript : MonoBehaviour
 	{
 		// Stops here when no Rigidbody is attached; CarScript expects its wheel fields to be set
 		// in the inspector.
-		if((!(bool)rigidbody))
+		if(!rigidbody)
 		{
 			return;
 		}

@@ -32,8 +32,8 @@ public class GUI_LevelsMenu : MonoBehaviour
 		titleY = -1 * GetValue(63);
 		titleDone = false;
 		// The backdrop starts at twice its size and shrinks to 731 by 461 scaled units.
-		bgW = GetValue(731) * (float)(2);
-		bgH = GetValue(461) * (float)(2);
+		bgW = GetValue(731) * 2;
+		bgH = GetValue(461) * 2;
 		bgDone = false;
 		buttonsDone = false;
 		backButtonY = Screen.height;
@@ -106,7 +106,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 			int yidx = 1;
 			int xidx = 1;
 			// The grid is 4 columns of 150-wide buttons with gaps of 10, centred horizontally.
-			float xBegin = Screen.width / 2 - GetValue(150) * (float)(2) - GetValue(10) * 1.5f;
+			float xBegin = Screen.width / 2 - GetValue(150) * 2 - GetValue(10) * 1.5f;
 			float yBegin = Screen.height / 2 - GetValue(90) * 1.5f - GetValue(10);
 			// Twelve levels in 3 rows of 4; level numbers start at 1.
 			for(int i = 0; i < 12; i++)
@@ -146,7 +146,7 @@ public class GUI_LevelsMenu : MonoBehaviour
 		if(bgX < Screen.width)
 		{
 			// On exit the backdrop slides right at three times the base speed.
-			bgX += AnimationSpeed * reverseSpeed * (float)(2) * Time.deltaTime;
+			bgX += AnimationSpeed * reverseSpeed * 2 * Time.deltaTime;
 		}
 		else
 		{

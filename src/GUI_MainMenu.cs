@@ -250,6 +250,6 @@ public class GUI_MainMenu : MonoBehaviour {
 	/// height only.
 	/// </summary>
 	public float GetValue(float v){
-		return v * (float)Screen.height / 640f;
+		return v * Screen.height / 640f;
 	}
 }

@@ -254,6 +254,6 @@ public class GUI_MainMenuWithLinks : MonoBehaviour {
 	}
 	
 	public float GetValue(float v){
-		return v * (float)Screen.height / 640f;
+		return v * Screen.height / 640f;
 	}
 }

@@ -18,7 +18,7 @@ public class MinimapScript : MonoBehaviour
 	{
 		// mapSize is given for a 640-high screen; it is scaled once here and must not be scaled
 		// again.
-		mapSize = this.GetValue((float)mapSize);
+		mapSize = this.GetValue(mapSize);
 		mapCenter = new Vector2(mapSize / 2, mapSize / 2);
 	}
 	

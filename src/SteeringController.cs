@@ -65,14 +65,14 @@ public class SteeringController : MonoBehaviour
 		h = Screen.height;
 		
         // Layout is given for an 800x480 reference screen and scaled per axis.
-        SteeringController.btnForwardRect = new Rect((float)(this.GetWidth((float)(720))), (float)(this.GetHeight((float)(335))), (float)(this.GetWidth((float)(60))), (float)(this.GetHeight((float)(139))));
+        SteeringController.btnForwardRect = new Rect(this.GetWidth(720), this.GetHeight(335), this.GetWidth(60), this.GetHeight(139));
         // The "1" rects are smaller, pressed-state versions of the same buttons.
-        SteeringController.btnForwardRect1 = new Rect((float)(this.GetWidth((float)(720))), (float)(this.GetHeight((float)(350))), (float)(this.GetWidth((float)(60))), (float)(this.GetHeight((float)(125))));
+        SteeringController.btnForwardRect1 = new Rect(this.GetWidth(720), this.GetHeight(350), this.GetWidth(60), this.GetHeight(125));
         
-        SteeringController.btnBrakeRect = new Rect((float)(this.GetWidth((float)(590))), (float)(this.GetHeight((float)(400))), (float)(this.GetWidth((float)(120))), (float)(this.GetHeight((float)(65))));
-        SteeringController.btnBrakeRect1 = new Rect((float)(this.GetWidth((float)(590))), (float)(this.GetHeight((float)(414))), (float)(this.GetWidth((float)(120))), (float)(this.GetHeight((float)(55))));
+        SteeringController.btnBrakeRect = new Rect(this.GetWidth(590), this.GetHeight(400), this.GetWidth(120), this.GetHeight(65));
+        SteeringController.btnBrakeRect1 = new Rect(this.GetWidth(590), this.GetHeight(414), this.GetWidth(120), this.GetHeight(55));
         
-        SteeringController.tglbtnParkingRect = new Rect((float)(this.GetWidth((float)(660))), (float)(this.GetHeight((float)(180))), (float)(this.GetWidth((float)(130))), (float)(this.GetHeight((float)(130))));
+        SteeringController.tglbtnParkingRect = new Rect(this.GetWidth(660), this.GetHeight(180), this.GetWidth(130), this.GetHeight(130));
         
         SteeringController.wheelBeingHeld = false;
         // The wheel is sized from the screen width and sits at the bottom-left corner.
@@ -114,7 +114,7 @@ public class SteeringController : MonoBehaviour
             while (trackers.MoveNext())
             {
                 TouchTracker tracker;
-                tracker = ((TouchTracker)((TouchTracker)(trackers.Current)));
+                tracker = (TouchTracker)trackers.Current;
                 // Mark-and-sweep: every tracker is cleared first, only trackers that get a touch
                 // this frame are marked again, and the rest end below.
                 tracker.Clean();
@@ -126,10 +126,10 @@ public class SteeringController : MonoBehaviour
             touches = Input.touches;
             {
                 int t;
-                for (t = 0;t < (int) touches.Length; ++t)
+                for (t = 0;t < touches.Length; ++t)
                 {
                     TouchTracker tracker;
-                    tracker = ((TouchTracker)((TouchTracker)trackerLookup[touches[t].fingerId]));
+                    tracker = (TouchTracker)trackerLookup[touches[t].fingerId];
                     if (tracker != null)
                     {
                         tracker.Update(touches[t]);
@@ -151,7 +151,7 @@ public class SteeringController : MonoBehaviour
             while (trackers2.MoveNext())
             {
                 TouchTracker tracker;
-                tracker = ((TouchTracker)((TouchTracker)(trackers2.Current)));
+                tracker = (TouchTracker)trackers2.Current;
                 if (!tracker.isDirty)
                 {
                     toEnd.Add(tracker);
@@ -165,7 +165,7 @@ public class SteeringController : MonoBehaviour
             while (end.MoveNext())
             {
                 TouchTracker tracker;
-                tracker = ((TouchTracker)((TouchTracker)(end.Current)));
+                tracker = (TouchTracker)end.Current;
                 this.EndTracking(tracker);
                 UnityRuntimeServices.Update(end, tracker);
             }
@@ -176,7 +176,7 @@ public class SteeringController : MonoBehaviour
             touches = UnityEngine.Input.touches;
             {
                 int t;
-                for (t = 0;t < (int) touches.Length; ++t)
+                for (t = 0;t < touches.Length; ++t)
                 {
                     if (touches[t].fingerId == this.touchId)
                     {
@@ -198,11 +198,11 @@ public class SteeringController : MonoBehaviour
             {
                 if (SteeringController.touchPosition.x > SteeringController.wheelCenter.x)
                 {
-                    this.wheelAngle -=  angle -(float) SteeringController.wheelTempAngle;
+                    this.wheelAngle -=  angle - SteeringController.wheelTempAngle;
                 }
                 else
                 {
-                    this.wheelAngle +=  angle -(float) SteeringController.wheelTempAngle;
+                    this.wheelAngle +=  angle - SteeringController.wheelTempAngle;
                 }
             }
             if (this.wheelAngle > this.maximumAngle)
@@ -228,7 +228,7 @@ public class SteeringController : MonoBehaviour
                 touches = Input.touches;
                 {
                     int t;
-                    for (t = 0;t < (int) touches.Length; ++t)
+                    for (t = 0;t < touches.Length; ++t)
                     {
                         if (touches[t].phase == TouchPhase.Began)
                         {
