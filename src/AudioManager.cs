@@ -33,7 +33,7 @@ public class AudioManager : MonoBehaviour
 	{
 		// Pitch is only applied while the idle loop plays, so with effects off the pitch update is
 		// skipped.
-		if(isSFXOn && !CarEngineIdleSound.isPlaying && !CarEngineIdleSound.isPlaying )
+		if(isSFXOn && !CarEngineIdleSound.isPlaying )
 		{
 			CarEngineIdleSound.Play();
 		}
@@ -74,19 +74,18 @@ public class AudioManager : MonoBehaviour
 		}
 		// The static instance is set here in Start, so calls that run before it find it null.
 		instance = (AudioManager)gameObject.GetComponent(typeof(AudioManager));
-		instance.isBackgroundMusicOn = (PlayerPrefs.GetInt("bgm") == 1) ? true : false;
-		instance.isSFXOn = (PlayerPrefs.GetInt("sfx") == 1) ? true : false;
+		instance.isBackgroundMusicOn = PlayerPrefs.GetInt("bgm") == 1;
+		instance.isSFXOn = PlayerPrefs.GetInt("sfx") == 1;
 	}
 	public virtual void  PlayBackgroundMusic()
 	{
-		bool br = true;
 		if(instance == null)
 		{
 			instance = (AudioManager)gameObject.GetComponent(typeof(AudioManager));
 		}
 		// Music only plays when the stored setting is on; PlayBackgroundMusic is a no-op
 		// otherwise.
-		if(instance.isBackgroundMusicOn == br)
+		if(instance.isBackgroundMusicOn)
 		{
 			bgm.Play();
 		}
@@ -95,7 +94,7 @@ public class AudioManager : MonoBehaviour
 	{
 		if(instance == null)
 		{
-			instance = (AudioManager)gameObject.GetComponent(typeof(AudioManager));;
+			instance = (AudioManager)gameObject.GetComponent(typeof(AudioManager));
 		}
 		bgm.Pause();
 	}
@@ -103,7 +102,7 @@ public class AudioManager : MonoBehaviour
 	{
 		if(instance == null)
 		{
-			instance = (AudioManager)gameObject.GetComponent(typeof(AudioManager));;
+			instance = (AudioManager)gameObject.GetComponent(typeof(AudioManager));
 		}
 		bgm.Stop();
 	}

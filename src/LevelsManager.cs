@@ -103,22 +103,16 @@ public class LevelsManager : MonoBehaviour
 	
 	public virtual bool IsNextLevelUnlocked(string CurrentLevelName)
 	{
-		bool flag = false;
-		
 		string nextLevel = this.GetNextLevelName(CurrentLevelName);
 		
 		// HasKey is given a null key when the current level is the last or is unknown.
-		flag = PlayerPrefs.HasKey(nextLevel);
-		
-		return flag;
+		return PlayerPrefs.HasKey(nextLevel);
 	}
 	
 	public virtual bool IsLevelUnlocked(int LevelNumber)
 	{
-		bool flag = false;
 		string levelName = this.GetLevelName(LevelNumber);
-		flag = PlayerPrefs.HasKey(levelName);
-		return flag;
+		return PlayerPrefs.HasKey(levelName);
 	}
 	
 		/// <summary>

@@ -30,7 +30,6 @@ public class MinimapScript : MonoBehaviour
 		// map.
 		Vector3 worldCenter = new Vector3(25, 0, 25);
 		
-		Vector3 parkingAreaPosition = this.parkingArea.transform.position;
 		Vector3 pos = this.playerCar.transform.position;
 		
 		float x = pos.x;
@@ -52,7 +51,7 @@ public class MinimapScript : MonoBehaviour
 		
 		//Parking Area Calculations
 		
-		Vector3 parkPos = parkingAreaPosition;
+		Vector3 parkPos = this.parkingArea.transform.position;
 		
 		// Pulls the marker in 1 world unit at a time until it lies within half the map's size of the
 		// centre, so a distant spot stays at the map edge.

@@ -107,7 +107,6 @@ public class SteeringController : MonoBehaviour
     
     public virtual void Update()
     {
-        int touchCount = Input.touchCount;
         {
             IEnumerator trackers;
             trackers = UnityRuntimeServices.GetEnumerator(this.trackers);
@@ -136,7 +135,7 @@ public class SteeringController : MonoBehaviour
                     }
                     else
                     {
-                        tracker = this.BeginTracking(touches[t]);
+                        this.BeginTracking(touches[t]);
                     }
                 }
             }

@@ -40,7 +40,6 @@ public class TouchTracker
 	public virtual void Begin(UnityEngine.Touch touch)
 	{
 		// Rects are in GUI space, with y running downward, so the touch's y is flipped.
-		bool flag = true;
 		Vector2 v;
 		v = new Vector2(touch.position.x,Screen.height - touch.position.y);
 		
@@ -49,7 +48,7 @@ public class TouchTracker
 			SteeringController.ForwardButtonPressed = true;
 			// One forward button serves both directions: in parking gear it drives forward,
 			// otherwise it reverses.
-			if (SteeringController.isParkingGear == true && SteeringController.ForwardButtonPressed == flag)
+			if (SteeringController.isParkingGear == true && SteeringController.ForwardButtonPressed == true)
 			{
 				moveForward = true;
 			}
@@ -134,7 +133,6 @@ public class TouchTracker
 		{
 			SteeringController.acceleration = 0;
 			SteeringController.ForwardButtonPressed = false;
-			SteeringController.ForwardButtonPressed = false;
 		}
 		if(applyBrake)
 		{
@@ -144,8 +142,5 @@ public class TouchTracker
 		applyBrake = false;
 		moveForward = false;
 		moveBackward = false;
-		// delta is worked out here but never used.
-		var delta = this.touch.position - this.firstTouch.position;
-		delta /= this.totalTime;
 	}
 }
